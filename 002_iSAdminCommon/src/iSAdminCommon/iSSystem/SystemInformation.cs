@@ -64,11 +64,11 @@ namespace iSAdminCommon.iSSystem
         }
 
         /// <summary>
-        /// Always returns null, so GetScannerInformations throws on info.IsOpenKey.
+        /// Returns the scanner of the given type; its IsOpenKey tells whether its registry key exists.
         /// </summary>
         public ScannerInformation GetScannerInformation(iSScannerType type)
         {
-            ScannerInformation info = null;
+            ScannerInformation info = new ScannerInformation(type);
             return info;
         }
  

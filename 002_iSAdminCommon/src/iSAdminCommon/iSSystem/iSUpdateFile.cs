@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using iSUserCommon.Common;
 using Microsoft.Win32;
 
 namespace iSAdminCommon.iSSystem
