@@ -16,11 +16,6 @@ namespace Tests
 
         readonly SystemInformation _system = new SystemInformation();
 
-        static void WriteVersion(string path, string systemName, string version)
-        {
-            Write(path, "SYSTEM_NAME=" + systemName + "\r\nVERSION=" + version + "\r\n", "Shift_JIS");
-        }
-
         static string[] Names(IEnumerable<iSUpdateInformation> infos)
         {
             return infos.Select(info => info.UpdateName).ToArray();

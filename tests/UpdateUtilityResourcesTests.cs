@@ -6,7 +6,7 @@ namespace Tests
     public class UpdateUtilityResourcesTests
     {
         [Fact]
-        public void TheResourceClassFindsItsMessageStrings()
+        public void TheResourceClassFindsItsEmbeddedStrings()
         {
             Assert.Equal("01000022", DiffResx_01_15.IDS_CONST_SYSMSG_01000022_CODE);
         }
