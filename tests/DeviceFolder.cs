@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using iSAdminCommon.iSSystem;
 using Microsoft.Win32;
 using Xunit;
 
@@ -16,8 +17,6 @@ namespace Tests
     /// </summary>
     public abstract class DeviceFolder : IDisposable
     {
-        protected const string ScannerKey = @"Software\PELVITIA\iScanner";
-
         readonly string _previous = Environment.CurrentDirectory;
 
         protected readonly string Root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -30,7 +29,7 @@ namespace Tests
 
         public void Dispose()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(ScannerKey, false);
+            Registry.CurrentUser.DeleteSubKeyTree(iSSystemConst.KeyNameiScanner, false);
             Environment.CurrentDirectory = _previous;
             Directory.Delete(Root, true);
         }

@@ -145,7 +145,7 @@ namespace Tests
         [Fact]
         public void GetScannerInformationsListsAllOrThoseWhoseKeyOpens()
         {
-            Registry.CurrentUser.CreateSubKey(ScannerKey + @"\" + iSScannerType.FlatBed_fi5015C).Close();
+            Registry.CurrentUser.CreateSubKey(iSSystemConst.KeyNameiScanner + @"\" + iSScannerType.FlatBed_fi5015C).Close();
 
             ScannerInformation open = Assert.Single(_system.GetScannerInformations(false));
             Assert.True(open.IsOpenKey);

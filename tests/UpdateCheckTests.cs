@@ -62,7 +62,7 @@ namespace Tests
             Assert.False(new OSType().IsOsTypeWES2009());
             Assert.Equal(SystemUpdateCheckResult.AlreadyUpdatedError, Apply("iSX", "1.2.3", out versionString));
 
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ScannerKey))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(iSSystemConst.KeyNameiScanner))
             {
                 key.SetValue(iSSystemConst.KeyValueNameOsType, 1);
             }
