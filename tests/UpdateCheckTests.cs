@@ -42,6 +42,7 @@ namespace Tests
 
             Assert.Equal(SystemUpdateCheckResult.AlreadyUpdatedError, Apply("iSX", "1.2.3", out versionString));
             Assert.Equal("iSX 1.2.3 S01-02", versionString);
+            Assert.Equal(SystemUpdateCheckResult.Ok, Apply("iSX", "2.0", out versionString));
 
             Security("pkg/Security.inf", "S01-03", "S01-03");
             Assert.Equal(SystemUpdateCheckResult.Ok, Apply("iSX", "1.2.3", out versionString));
@@ -80,7 +81,7 @@ namespace Tests
             Write("pre.inf", "SYSTEM_NAME=iSY\r\n");
             Assert.Equal(SystemUpdateCheckResult.SystemNameError, _system.IsUpdatePrecondition("pre.inf"));
 
-            Write("pre.inf", "SYSTEM_NAME=iSX\r\nVERSION=1.2.4\r\n");
+            Write("pre.inf", "SYSTEM_NAME=iSX\r\nVERSION=1.10\r\n");
             Assert.Equal(SystemUpdateCheckResult.PreconditionVersionError, _system.IsUpdatePrecondition("pre.inf"));
 
             Write("pre.inf", "SYSTEM_NAME=iSX\r\nVERSION=1.2.3\r\nSECURITY=S01-02\r\nMODEL_NAME=M1\r\n");

@@ -325,9 +325,7 @@ namespace iSAdminCommon.iSSystem
 
                     long currentVersionValue, updateVersionValue;
 
-                    // Versions compare as digits with the dots removed, e.g. "1.2.3" becomes 123.
-                    // Only equal digit counts compare correctly: "1.10" (110) ranks above "2.0"
-                    // (20).
+                    // Versions compare part by part, so "2.0" ranks above "1.10" (see ConvertVersion).
                     currentVersionValue = ConvertVersion(currentVersion.Version);
                     updateVersionValue = ConvertVersion(updateVersion.Version);
 
@@ -489,8 +487,7 @@ namespace iSAdminCommon.iSSystem
                 preconditionVersion = ConvertVersion(precondition.Version);
                 currentVersion = ConvertVersion(version.Version);
 
-                // The installed version must be at least the required one; the same
-                // digit-concatenation comparison applies.
+                // The installed version must be at least the required one, compared part by part.
                 if (preconditionVersion > currentVersion)
                 {
                     return SystemUpdateCheckResult.PreconditionVersionError;
@@ -521,8 +518,15 @@ namespace iSAdminCommon.iSSystem
 
         public long ConvertVersion(string version)
         {
-            // Non-digit characters other than "." make long.Parse throw FormatException.
-            return long.Parse(version.Replace(".", ""));
+            // Each of the first four "."-separated parts takes four digits, e.g. "1.10" becomes
+            // 1001000000000 and "2.0" 2000000000000. Non-digit characters throw FormatException.
+            string[] parts = version.Split('.');
+            long value = 0;
+            for (int i = 0; i < 4; i++)
+            {
+                value = value * 10000 + (i < parts.Length ? long.Parse(parts[i]) : 0);
+            }
+            return value;
         }
 
         public long ConvertSecurityVersion(string version)
