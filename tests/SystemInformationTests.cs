@@ -129,6 +129,17 @@ namespace Tests
             Assert.Equal(time, read.ApplyDateTime);
             Assert.Equal("2024/03/04 05:06:07", read.ApplyDate);
         }
+
+        [Fact]
+        public void UpdateSecurityStatusKeepsAColonInTheDescription()
+        {
+            Write("Security.inf", "Type:Security\r\nUpdate_Name_WES2009:S01-02\r\nUpdate_Description:1033:From 10:00\r\n");
+
+            Assert.True(UpdateInformation.UpdateSecurityStatus("new.inf", _system.GetSecurityInformation("Security.inf")));
+
+            Assert.Equal("From 10:00", _system.GetSecurityInformation("new.inf").GetUpdateDescription("1033"));
+        }
+
         [Fact]
         public void GetRasInformationReadsTheRunningTimes()
         {

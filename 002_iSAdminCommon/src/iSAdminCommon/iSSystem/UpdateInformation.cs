@@ -216,7 +216,7 @@ namespace iSAdminCommon.iSSystem
         /// <summary>
         /// Overwrites the file with a single security record. Update_Name is written from the
         /// WES2009 name as well, and UpdateDescription writes only the current-locale (or English)
-        /// text as "Update_Description:text", which reads back under 1033.
+        /// text as "Update_Description:1033:text", so a colon in the text reads back unchanged.
         /// </summary>
         public static bool UpdateSecurityStatus(string updateFile, iSUpdateInformation updateInformation)
         {
@@ -228,7 +228,7 @@ namespace iSAdminCommon.iSSystem
                     writer.WriteLine("Type" + ':' + updateInformation.Type.ToString());
                     writer.WriteLine("Update_Name" + ':' + updateInformation.UpdateName_WES2009);
                     writer.WriteLine("Update_Name_WES2009" + ':' + updateInformation.UpdateName_WES2009);
-                    writer.WriteLine("Update_Description" + ':' + updateInformation.UpdateDescription);
+                    writer.WriteLine("Update_Description" + ':' + "1033" + ':' + updateInformation.UpdateDescription);
                 }
 
                 return true;
