@@ -162,10 +162,13 @@ namespace iSAdminCommon.iSSystem
             bool isWes2009Type = false;
             try
             {
-                RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\PELVITIA\iScanner", false);
-                if (regKey == null) { return isWes2009Type; }
+                int OSType;
+                using (RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\PELVITIA\iScanner", false))
+                {
+                    if (regKey == null) { return isWes2009Type; }
 
-                int OSType = (int)regKey.GetValue("OSType"); // 存在しない場合はnull
+                    OSType = (int)regKey.GetValue("OSType"); // 存在しない場合はnull
+                }
                 switch (OSType)
                 {
                     case 1:
@@ -364,10 +367,13 @@ namespace iSAdminCommon.iSSystem
             bool isWes2009Type = false;
             try
             {
-                RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\PELVITIA\iScanner", false);
-                if (regKey == null) { return isWes2009Type; }
+                int OSType;
+                using (RegistryKey regKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\PELVITIA\iScanner", false))
+                {
+                    if (regKey == null) { return isWes2009Type; }
 
-                int OSType = (int)regKey.GetValue("OSType"); // 存在しない場合はnull
+                    OSType = (int)regKey.GetValue("OSType"); // 存在しない場合はnull
+                }
                 switch (OSType)
                 {
                     case 1:
