@@ -18,9 +18,9 @@ namespace Tests
 
         int Run(string arguments)
         {
-            // tests/bin/<Configuration>/net48 -> 001_NSRemove/src/bin/<Configuration>/net48
+            // tests/bin/<Configuration>/net48 -> NSRemove/bin/<Configuration>/net48
             DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-            string folder = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "001_NSRemove", "src", "bin", output.Parent.Name, output.Name);
+            string folder = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "NSRemove", "bin", output.Parent.Name, output.Name);
 
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "NSRemove.exe") + "\" " + arguments);
             start.UseShellExecute = false;
