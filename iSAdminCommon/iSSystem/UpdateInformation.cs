@@ -123,7 +123,7 @@ namespace iSAdminCommon.iSSystem
                             // makes Dictionary.Add throw, which fails the whole file.
                             if (lineSep.Length == 2)
                             {
-                                info._UpdateDescriptions.Add("1033", lineSep[1]);
+                                info._UpdateDescriptions.Add(iSSystemConst.DefaultLCID, lineSep[1]);
                             }
                             else
                             {
@@ -231,7 +231,7 @@ namespace iSAdminCommon.iSSystem
                     writer.WriteLine("Type" + ':' + updateInformation.Type.ToString());
                     writer.WriteLine("Update_Name" + ':' + updateInformation.UpdateName_WES2009);
                     writer.WriteLine("Update_Name_WES2009" + ':' + updateInformation.UpdateName_WES2009);
-                    writer.WriteLine("Update_Description" + ':' + "1033" + ':' + updateInformation.UpdateDescription);
+                    writer.WriteLine("Update_Description" + ':' + iSSystemConst.DefaultLCID + ':' + updateInformation.UpdateDescription);
                 }
 
                 return true;
@@ -323,7 +323,7 @@ namespace iSAdminCommon.iSSystem
                 // The fallback gives the user's language first and English second.
                 if (!_UpdateDescriptions.ContainsKey(lcid))
                 {                  
-                    lcid = "1033";  // 英語
+                    lcid = iSSystemConst.DefaultLCID;  // 英語
                 }
 
                 return GetUpdateDescription(lcid);
