@@ -24,8 +24,7 @@ namespace NSRemove
 
             // A null new name with the delay flag asks Windows to delete the file at the next
             // restart instead of moving it.
-            var res = MoveFileEx(args[0], null, MOVEFILE_DELAY_UNTIL_REBOOT);
-            if (res)
+            if (MoveFileEx(args[0], null, MOVEFILE_DELAY_UNTIL_REBOOT))
             {
                 Environment.ExitCode = 0;
             }

@@ -68,8 +68,7 @@ namespace iSAdminCommon.iSSystem
         /// </summary>
         public ScannerInformation GetScannerInformation(iSScannerType type)
         {
-            ScannerInformation info = new ScannerInformation(type);
-            return info;
+            return new ScannerInformation(type);
         }
  
         private enum UpdateCheck

@@ -196,7 +196,7 @@ namespace iSAdminCommon.iSSystem
         {
             // Rejoins the split parts from startIndex with ':', e.g. ["A","B","C"] from 1 gives
             // "B:C".
-            return string.Join(':'.ToString(), lineSep, startIndex, lineSep.Length - startIndex);
+            return string.Join(":", lineSep, startIndex, lineSep.Length - startIndex);
         }
 
         private static UpdateType GetUpdateType(string type)
