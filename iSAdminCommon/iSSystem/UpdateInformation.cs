@@ -257,9 +257,9 @@ namespace iSAdminCommon.iSSystem
                     writer.WriteLine("Option" + ':' + ConvertOptionEnabled(updateInformation.IsOptionEnabled));
                     writer.WriteLine("Update_Name" + ':' + updateInformation.UpdateName);
                     writer.WriteLine("Update_DateTime" + ':' + ConvertApplyDate(updateInformation.ApplyDateTime));
-                    foreach (KeyValuePair<string, string> desctiption in updateInformation.UpdateDescriptions)
+                    foreach (KeyValuePair<string, string> description in updateInformation.UpdateDescriptions)
                     {
-                        writer.WriteLine("Update_Description" + ':' + desctiption.Key + ':' + desctiption.Value);
+                        writer.WriteLine("Update_Description" + ':' + description.Key + ':' + description.Value);
                     }
                 }
 
